@@ -60,7 +60,7 @@ public class LoginUC : LORVETRO.BaseUC
     private string _refreshCaption = string.Empty;
     private string _useVKCaption = string.Empty;
     private string _rememberidCaption = string.Empty;
-    private string _appmode = string.Empty;
+    private string _appmodeCaption = string.Empty;
     private string strProxyIP = string.Empty;
     private string strProxyPort = string.Empty;
     private string strProxyUid = string.Empty;
@@ -115,10 +115,10 @@ public class LoginUC : LORVETRO.BaseUC
     {
         get
         {
-            return _appmode;
+            return _appmodeCaption;
         }
 
-        set { _appmode = value; }
+        set { _appmodeCaption = value; }
     }
     public string refreshCaption
     {
