@@ -323,11 +323,11 @@ public class LoginUC : LORVETRO.BaseUC
 
                 clientIPAddress = CommonMethods.GetClientIpAddress(Page);
                 intLoginMode = 0;
-                if ((ConfigManager.TERMS_AND_CONDITION_CHECK.ToString()) == "ON")
+                if (ConfigManager.TERMS_AND_CONDITION_CHECK == "ON")
                 {
                     bTermsandCond = true;
                 }
-                else if ((ConfigManager.TERMS_AND_CONDITION_CHECK.ToString()) == "OFF")
+                else if (ConfigManager.TERMS_AND_CONDITION_CHECK == "OFF")
                 {
                     bTermsandCond = false;
                 }
