@@ -223,7 +223,7 @@ public class LoginUC : LORVETRO.BaseUC
     public void SetApplicationMode(int intAppValue)
     {
         hidDefaultLoginMode.Value = intAppValue.ToString();
-        if (intAppValue == 0)
+        if (intAppValue == (int)GenericEnums.TradingMode.Refresh)
         {
             rRefresh.Checked = true;
         }
